@@ -220,10 +220,10 @@ public class GameController : MonoBehaviour
     {
         //Spawns a pickup
         Instantiate(Resources.Load("PickUpParent"), PlayerBehaviour.pathNum[randomNum], Quaternion.identity);
-        //changes the array to reflect on the position taken
-        availableSpawnPos[randomNum] = true;
         //frees up the last position 
         availableSpawnPos[PlayerBehaviour.tempInt] = false;
+        //changes the array to reflect on the position taken
+        availableSpawnPos[randomNum] = true;
         yield return new WaitForSeconds(1f);
     }
 
