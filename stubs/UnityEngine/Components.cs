@@ -72,18 +72,18 @@ namespace UnityEngine
     {
         const string file = "PlayerPrefs.txt";
 
-        public static int GetInt(string key, int defaultValue = 0) => Read().TryGetValue(key, out var value) ? value : defaultValue;
+        // Read from the file once; written back on each change.
+        static readonly Dictionary<string, int> prefs = File.Exists(file)
+            ? File.ReadAllLines(file).Select(line => line.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
+            : new Dictionary<string, int>();
+
+        public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out var value) ? value : defaultValue;
 
         public static void SetInt(string key, int value)
         {
-            var prefs = Read();
             prefs[key] = value;
             File.WriteAllLines(file, prefs.Select(p => p.Key + "=" + p.Value));
         }
-
-        static Dictionary<string, int> Read() => File.Exists(file)
-            ? File.ReadAllLines(file).Select(line => line.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
-            : new Dictionary<string, int>();
     }
 
     public class RangeAttribute : Attribute
