@@ -17,14 +17,14 @@ public class JobTests
         var play = new Play(0, 1);
         play.Do("click StartButton");
         Assert.Equal(1, Engine.Scene);
-        Assert.NotNull(Play.Find("Player"));
+        Assert.NotNull(GameObject.Find("Player"));
     }
 
     [Fact]
     public void SwipesMoveThePlayerOnePathAndATapDoesNot()
     {
         var play = new Play(1, 1);
-        var player = Play.Find("Player");
+        var player = GameObject.Find("Player");
         play.Do("drag 300 300 300 300");
         play.Do("wait 0.4");
         Assert.Equal(4, Play.PathOf(player));
@@ -89,8 +89,8 @@ public class JobTests
     {
         var play = new Play(1, 1);
         PlayerBehaviour.shield = 2;
-        var player = Play.Find("Player");
-        var camera = Play.Find("Main Camera").transform;
+        var player = GameObject.Find("Player");
+        var camera = GameObject.Find("Main Camera").transform;
         Assert.True(play.Until(() => play.Count("sound Hit") == 1, 60));
         Assert.Equal("PlayerWithShield", player.GetComponent<Renderer>().material.name);
         Assert.NotEqual(new Vector3(0, 10, 0), camera.position);
@@ -150,11 +150,11 @@ public class JobTests
         Assert.Equal(1, play.Count("sound PowerUp"));
         var hazards = Play.Tagged("HazardTag").Length;
         Assert.Equal(0.1, play.Flown(Play.Tagged("HazardTag")[0].transform.parent, 1), 2);
-        Assert.NotEqual(grey, (Color32)Play.Find("Main Camera").GetComponent<Camera>().backgroundColor);
+        Assert.NotEqual(grey, (Color32)GameObject.Find("Main Camera").GetComponent<Camera>().backgroundColor);
         play.Do("wait 8");
         Assert.True(Play.Tagged("HazardTag").Length <= hazards);
         play.Do("wait 1");
-        Assert.Equal(grey, (Color32)Play.Find("Main Camera").GetComponent<Camera>().backgroundColor);
+        Assert.Equal(grey, (Color32)GameObject.Find("Main Camera").GetComponent<Camera>().backgroundColor);
         Assert.Equal(1, play.Flown(Play.Tagged("HazardTag")[0].transform.parent, 1), 2);
     }
 
@@ -165,7 +165,7 @@ public class JobTests
         play.TakePowerUp();
         Assert.Equal(1, play.Count("sound PowerUp"));
         Assert.Equal(1, PlayerBehaviour.shield);
-        Assert.Equal("PlayerWithShield", Play.Find("Player").GetComponent<Renderer>().material.name);
+        Assert.Equal("PlayerWithShield", GameObject.Find("Player").GetComponent<Renderer>().material.name);
     }
 
     [Fact]
@@ -206,7 +206,7 @@ public class JobTests
         Assert.All(Play.Tagged("HazardTag"), h => Assert.Equal(new Color32(62, 101, 25, 255), Play.ColourOf(h)));
         int score = int.Parse(Play.TextOf("ScoreText")), sounds = play.Count("sound PickUpSound");
         Assert.True(play.Until(() => int.Parse(Play.TextOf("ScoreText")) == score + 5, 9));
-        var player = Play.Find("Player").transform.position;
+        var player = GameObject.Find("Player").transform.position;
         Assert.DoesNotContain(Play.Tagged("HazardTag"), h => (h.transform.position - player).magnitude < 1);
         Assert.Equal(sounds + 1, play.Count("sound PickUpSound"));
         Assert.Equal(0, PlayerBehaviour.shield);
@@ -228,9 +228,9 @@ public class JobTests
     public void TheFlareHolderTurns()
     {
         var play = new Play(1, 1);
-        var turned = Play.Find("FlareHolder").transform.rotation.ToString();
+        var turned = GameObject.Find("FlareHolder").transform.rotation.ToString();
         play.Do("wait 0.1");
-        Assert.NotEqual(turned, Play.Find("FlareHolder").transform.rotation.ToString());
+        Assert.NotEqual(turned, GameObject.Find("FlareHolder").transform.rotation.ToString());
     }
 }
 
@@ -241,7 +241,7 @@ public class RuleTests
     public void ASwipeAgainstTheEdgeLeavesThePlayerWhereItIs()
     {
         var play = new Play(1, 1);
-        var player = Play.Find("Player");
+        var player = GameObject.Find("Player");
         play.Walk(0);
         play.Swipe(0, 100);
         play.Swipe(-100, 0);
@@ -270,7 +270,7 @@ public class RuleTests
         Assert.Equal(2, PlayerBehaviour.shield);
         Assert.Equal("Shield full!", Play.TextOf("ToolTip"));
         play.Do("wait 1.5");
-        Assert.Null(Play.Find("ToolTip"));
+        Assert.Null(GameObject.Find("ToolTip"));
     }
 
     [Fact]

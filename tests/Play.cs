@@ -27,9 +27,7 @@ public class Play
 
     public int Count(string text) => printed.ToString().Split('\n').Count(line => line.Trim() == text);
 
-    public static GameObject Find(string name) => GameObject.Find(name);
-
-    public static string TextOf(string name) => Find(name).GetComponent<Text>().text;
+    public static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
     public static Color32 ColourOf(GameObject obj) => obj.GetComponent<Renderer>().material.color;
 
@@ -37,7 +35,7 @@ public class Play
 
     public static int PathOf(GameObject obj) => Array.IndexOf(PlayerBehaviour.pathNum, obj.transform.position);
 
-    public static int DarkPath() => Enumerable.Range(0, 9).FirstOrDefault(i => Find("Path" + (i + 1)) is GameObject path && ColourOf(path).r == 54, -1);
+    public static int DarkPath() => Enumerable.Range(0, 9).FirstOrDefault(i => GameObject.Find("Path" + (i + 1)) is GameObject path && ColourOf(path).r == 54, -1);
 
     public void Swipe(int dx, int dy)
     {
@@ -48,7 +46,7 @@ public class Play
     // Swipes across, then up or down, to path index `to`.
     public void Walk(int to)
     {
-        int from = PathOf(Find("Player"));
+        int from = PathOf(GameObject.Find("Player"));
         for (int dx = to % 3 - from % 3; dx != 0; dx -= Math.Sign(dx)) Swipe(100 * Math.Sign(dx), 0);
         for (int dy = from / 3 - to / 3; dy != 0; dy -= Math.Sign(dy)) Swipe(0, 100 * Math.Sign(dy));
     }
