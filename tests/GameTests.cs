@@ -41,30 +41,30 @@ public class JobTests
     public void HazardsComeOnePerIntervalFlyAcrossSpinAndGoAtAKillZone()
     {
         var play = new Play(1, 3);
-        var first = Play.Tagged("HazardTag").Single();
+        var first = GameObject.FindGameObjectsWithTag("HazardTag").Single();
         var start = first.transform.position;
         var spin = first.transform.rotation.ToString();
         play.Do("wait 6.4");
-        Assert.Single(Play.Tagged("HazardTag"));
+        Assert.Single(GameObject.FindGameObjectsWithTag("HazardTag"));
         Assert.NotEqual(spin, first.transform.rotation.ToString());
         var now = first.transform.position;
         Assert.True(start.x * now.x + start.z * now.z < 0, "past the middle of the grid");
         play.Do("wait 0.2");
-        Assert.Equal(2, Play.Tagged("HazardTag").Length);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("HazardTag").Length);
         play.Do("wait 5");
         Assert.Equal(1, Engine.Scene);
-        Assert.DoesNotContain(first, Play.Tagged("HazardTag"));
+        Assert.DoesNotContain(first, GameObject.FindGameObjectsWithTag("HazardTag"));
     }
 
     [Fact]
     public void APickUpScoresAPointAndANewOneAppears()
     {
         var play = new Play(1, 1);
-        var pickUp = Play.Tagged("PickUpTag").Single();
+        var pickUp = GameObject.FindGameObjectsWithTag("PickUpTag").Single();
         play.Walk(Play.PathOf(pickUp));
         Assert.Equal(1, play.Count("sound PickUpSound"));
         Assert.Equal("1", Play.TextOf("ScoreText"));
-        var next = Play.Tagged("PickUpTag").Single();
+        var next = GameObject.FindGameObjectsWithTag("PickUpTag").Single();
         Assert.NotSame(pickUp, next);
         var spin = next.transform.rotation.ToString();
         play.Do("wait 0.1");
@@ -77,7 +77,7 @@ public class JobTests
         var play = new Play(1, 1);
         for (int points = 1; points <= 10; points++)
         {
-            play.Walk(Play.PathOf(Play.Tagged("PickUpTag").Single()));
+            play.Walk(Play.PathOf(GameObject.FindGameObjectsWithTag("PickUpTag").Single()));
             // One point a pickup: the next one never comes on the path just taken.
             Assert.Equal(points.ToString(), Play.TextOf("ScoreText"));
         }
@@ -108,7 +108,7 @@ public class JobTests
     public void TheBestScoreFollowsTheScoreUpAndStaysForTheNextRound()
     {
         var play = new Play(1, 1);
-        play.Walk(Play.PathOf(Play.Tagged("PickUpTag").Single()));
+        play.Walk(Play.PathOf(GameObject.FindGameObjectsWithTag("PickUpTag").Single()));
         Assert.Equal(1, PlayerPrefs.GetInt("Highscore"));
         play = new Play(1, 1);
         PlayerPrefs.SetInt("Highscore", 1);
@@ -120,7 +120,7 @@ public class JobTests
     public void GameOverShowsTheScoresAndReplayStartsANewRound()
     {
         var play = new Play(1, 1);
-        play.Walk(Play.PathOf(Play.Tagged("PickUpTag").Single()));
+        play.Walk(Play.PathOf(GameObject.FindGameObjectsWithTag("PickUpTag").Single()));
         Assert.True(play.Until(() => Engine.Scene == 2, 60));
         Assert.Equal("Best: 1", Play.TextOf("HighScore"));
         Assert.Equal("This round: 1", Play.TextOf("RoundScore"));
@@ -148,14 +148,14 @@ public class JobTests
         var play = new Play(1, 210);
         play.TakePowerUp();
         Assert.Equal(1, play.Count("sound PowerUp"));
-        var hazards = Play.Tagged("HazardTag").Length;
-        Assert.Equal(0.1, play.Flown(Play.Tagged("HazardTag")[0].transform.parent, 1), 2);
+        var hazards = GameObject.FindGameObjectsWithTag("HazardTag").Length;
+        Assert.Equal(0.1, play.Flown(GameObject.FindGameObjectsWithTag("HazardTag")[0].transform.parent, 1), 2);
         Assert.NotEqual(grey, (Color32)GameObject.Find("Main Camera").GetComponent<Camera>().backgroundColor);
         play.Do("wait 8");
-        Assert.True(Play.Tagged("HazardTag").Length <= hazards);
+        Assert.True(GameObject.FindGameObjectsWithTag("HazardTag").Length <= hazards);
         play.Do("wait 1");
         Assert.Equal(grey, (Color32)GameObject.Find("Main Camera").GetComponent<Camera>().backgroundColor);
-        Assert.Equal(1, play.Flown(Play.Tagged("HazardTag")[0].transform.parent, 1), 2);
+        Assert.Equal(1, play.Flown(GameObject.FindGameObjectsWithTag("HazardTag")[0].transform.parent, 1), 2);
     }
 
     [Fact]
@@ -174,10 +174,10 @@ public class JobTests
         var play = new Play(1, 3);
         play.TakePowerUp();
         Assert.Equal(1, play.Count("sound PowerUp"));
-        var hazards = Play.Tagged("HazardTag").Length;
-        Assert.Equal(-0.8, play.Flown(Play.Tagged("HazardTag")[0].transform.parent, 1), 2);
+        var hazards = GameObject.FindGameObjectsWithTag("HazardTag").Length;
+        Assert.Equal(-0.8, play.Flown(GameObject.FindGameObjectsWithTag("HazardTag")[0].transform.parent, 1), 2);
         play.Do("wait 8");
-        Assert.True(Play.Tagged("HazardTag").Length <= hazards);
+        Assert.True(GameObject.FindGameObjectsWithTag("HazardTag").Length <= hazards);
     }
 
     [Fact]
@@ -186,7 +186,7 @@ public class JobTests
         var play = new Play(1, 302);
         play.TakePowerUp();
         play.Do("wait 0.1");
-        var pickUps = Play.Tagged("PickUpTag");
+        var pickUps = GameObject.FindGameObjectsWithTag("PickUpTag");
         Assert.Equal(2, pickUps.Length);
         Assert.NotEqual(Play.PathOf(pickUps[0]), Play.PathOf(pickUps[1]));
         Assert.All(pickUps, p => Assert.Equal(new Color32(225, 234, 60, 255), Play.ColourOf(p)));
@@ -194,7 +194,7 @@ public class JobTests
         play.Walk(Play.PathOf(pickUps[0]));
         Assert.Equal(score + 2, int.Parse(Play.TextOf("ScoreText")));
         play.Do("wait 10");
-        var left = Play.Tagged("PickUpTag").Single();
+        var left = GameObject.FindGameObjectsWithTag("PickUpTag").Single();
         Assert.Equal(new Color32(62, 101, 25, 255), Play.ColourOf(left));
     }
 
@@ -203,11 +203,11 @@ public class JobTests
     {
         var play = new Play(1, 199);
         play.TakePowerUp();
-        Assert.All(Play.Tagged("HazardTag"), h => Assert.Equal(new Color32(62, 101, 25, 255), Play.ColourOf(h)));
+        Assert.All(GameObject.FindGameObjectsWithTag("HazardTag"), h => Assert.Equal(new Color32(62, 101, 25, 255), Play.ColourOf(h)));
         int score = int.Parse(Play.TextOf("ScoreText")), sounds = play.Count("sound PickUpSound");
         Assert.True(play.Until(() => int.Parse(Play.TextOf("ScoreText")) == score + 5, 9));
         var player = GameObject.Find("Player").transform.position;
-        Assert.DoesNotContain(Play.Tagged("HazardTag"), h => (h.transform.position - player).magnitude < 1);
+        Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("HazardTag"), h => (h.transform.position - player).magnitude < 1);
         Assert.Equal(sounds + 1, play.Count("sound PickUpSound"));
         Assert.Equal(0, PlayerBehaviour.shield);
         play.Do("wait 1");
@@ -255,10 +255,10 @@ public class RuleTests
     {
         // The round's first pickup is on Path1, and the next spawn tries that path again.
         var play = new Play(1, 35);
-        Assert.Equal(0, Play.PathOf(Play.Tagged("PickUpTag").Single()));
+        Assert.Equal(0, Play.PathOf(GameObject.FindGameObjectsWithTag("PickUpTag").Single()));
         play.Walk(0);
         Assert.Equal("1", Play.TextOf("ScoreText"));
-        Assert.NotEqual(0, Play.PathOf(Play.Tagged("PickUpTag").Single()));
+        Assert.NotEqual(0, Play.PathOf(GameObject.FindGameObjectsWithTag("PickUpTag").Single()));
     }
 
     [Fact]

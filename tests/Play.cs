@@ -31,8 +31,6 @@ public class Play
 
     public static Color32 ColourOf(GameObject obj) => obj.GetComponent<Renderer>().material.color;
 
-    public static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
-
     public static int PathOf(GameObject obj) => Array.IndexOf(PlayerBehaviour.pathNum, obj.transform.position);
 
     public static int DarkPath() => Enumerable.Range(0, 9).FirstOrDefault(i => GameObject.Find("Path" + (i + 1)) is GameObject path && ColourOf(path).r == 54, -1);
