@@ -46,9 +46,9 @@ public static class Scenes
             typeof(PUController).GetField("path" + (i + 1)).SetValue(puController, paths[i]);
 
         // Three spawners beyond each side, then a kill zone beyond them. A hazard's heading is
-        // turned twice by its spawner's yaw, so half the turn from +x points it across the grid.
+        // +x turned by its spawner's yaw, which points it across the grid.
         Vector3[] outwards = { Vector3.left, Vector3.right, new Vector3(0, 0, 1), Vector3.back };
-        float[] yaws = { 0, 90, 45, -45 };
+        float[] yaws = { 0, 180, 90, -90 };
         for (int side = 0; side < 4; side++)
         {
             var outward = outwards[side];

@@ -14,6 +14,6 @@ public class HazardBehaviour : MonoBehaviour
     void Update()
     {
         //Moves the meteor forward
-        transform.Translate(transform.right * speed * Time.deltaTime);
+        transform.Translate(Vector3.right * speed * Time.deltaTime);
     }
 }

@@ -114,6 +114,8 @@ public class PlayerBehaviour : MonoBehaviour
         float inity = Mathf.Abs(initialPos.y - finalPos.y);
 
         if(initx > 0 || inity > 0){
+            //A new swipe replaces an earlier one that had no path to move on
+            right = left = up = down = false;
             if(initx > inity){
                 if(initialPos.x > finalPos.x){
                     //move left
