@@ -67,7 +67,7 @@ public class Play
     {
         var from = hazard.position;
         Do("wait " + seconds);
-        var heading = hazard.rotation * Vector3.right;
+        var heading = hazard.right;
         var flown = hazard.position - from;
         return flown.x * heading.x + flown.z * heading.z;
     }
