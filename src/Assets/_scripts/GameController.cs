@@ -119,7 +119,7 @@ public class GameController : MonoBehaviour
 
         //The random number is assigned to a string which includes "ObjectSpawner", this will instantiate the object and have it rotate towards the center of the screen.
         int gameObNum = randomHazPos + 1;
-        var gameOb = Instantiate(Resources.Load("HazardParent"), spawnHazardPos[randomHazPos].transform.position, GameObject.Find("ObjectSpawner" + gameObNum).transform.rotation) as GameObject;
+        Instantiate(Resources.Load("HazardParent"), spawnHazardPos[randomHazPos].transform.position, GameObject.Find("ObjectSpawner" + gameObNum).transform.rotation);
         
         //A new random number is generated for the next hazard's position.
         randomHazPos = Random.Range(0, spawnHazardPos.Count);
@@ -146,7 +146,7 @@ public class GameController : MonoBehaviour
         //If the timer runs out, the hazard is instantiated and the random number is generated again. Ober bjecst rotate towards the center of the screen.
         if (timeToSpawn < 0){
             int gameObNum = randomHazPos + 1;
-            var gameOb = Instantiate(Resources.Load("HazardParent"), spawnHazardPos[randomHazPos].transform.position, GameObject.Find("ObjectSpawner" + gameObNum).transform.rotation) as GameObject;
+            Instantiate(Resources.Load("HazardParent"), spawnHazardPos[randomHazPos].transform.position, GameObject.Find("ObjectSpawner" + gameObNum).transform.rotation);
             //generates a new number
             randomHazPos = Random.Range(0, spawnHazardPos.Count);
             //sets the default spawn time
