@@ -31,7 +31,7 @@ public class PlayerBehaviour : MonoBehaviour
     bool down;
 
     //Fields to stop the player's movement when it hits a hazard
-    bool isDisabled;
+    bool canMove;
     bool isHit;
     bool mayHit;
 
@@ -51,7 +51,7 @@ public class PlayerBehaviour : MonoBehaviour
         shield = 0;
 
         //Movement between the paths is allowed at the start of the game
-        isDisabled = true;
+        canMove = true;
         //The powerups start as not running either
         multiplied = false;
         pickUpHazard = false;
@@ -398,17 +398,17 @@ public class PlayerBehaviour : MonoBehaviour
     //This function moves the player position between the array entries
     IEnumerator Move(Vector3 destination, float maxSpeed){
         //The player is set to move only between the entries if the variable is true
-        if(isDisabled == true){
+        if(canMove == true){
             //This loop moves the player towards the destination with the help of the speed
             while(transform.position != destination) 
             {
                 transform.position = Vector3.MoveTowards(transform.position, destination, maxSpeed);
                 yield return null;
                 //Disables movement while the player is in movement
-                isDisabled = false;
+                canMove = false;
             }
             //Sets it back to true, enabling movement again.
-            isDisabled = true;
+            canMove = true;
             
         }
     }
